@@ -1,0 +1,16 @@
+namespace Common.Datas.CollectionFactories.Cinemas
+{
+    /// <summary>
+    /// Stored field names used in the projection. They must match the serialized Cinema property
+    /// names.
+    /// </summary>
+    public class CinemaLabel
+    {
+        public const string Id = "_id";
+        public const string Name = "Name";
+        public const string Photo = "Photo";
+        public const string Link = "Link";
+        public const string SeanceNumber = "SeanceNumber";
+        public const string ReleaseDate = "ReleaseDate";
+    }
+}

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common.SharedObject;
+using MongoDB.Bson;
+using MongoDB.Driver;
+using MongoDB.Driver.Linq;
+
+namespace Common.Datas.CollectionFactories
+{
+    /// <summary>
+    /// Base for one typed collection. Every call asks the database for the collection by name
+    /// rather than holding a collection object.
+    /// </summary>
+    public abstract class CollectionFactory<T> where T : new()
+    {
+        protected MongoDatabaseBase Db;
+        protected string CollectionName;
+
+        protected CollectionFactory(MongoDatabaseBase db, string collectionName)
+        {
+            Db = db;
+            CollectionName = collectionName;
+        }
+
+        /// <summary>
+        /// Loads the whole collection into memory and blocks until the driver finishes.
+        /// </summary>
+        public List<T> GetItems()
+        {
+            var res = Db.GetCollection<T>(CollectionName).Find(new BsonDocument()).ToListAsync();
+            res.Wait();
+
+            return res.Result;
+        }
+
+        /// <summary>
+        /// Blocks until the insert completes, so driver errors surface here rather than being lost
+        /// in a task.
+        /// </summary>
+        public virtual void Add(T model)
+        {
+            Db.GetCollection<T>(CollectionName).InsertOneAsync(model).Wait();
+        }
+
+        public void Add(ICollection<T> models)
+        {
+            Db.GetCollection<T>(CollectionName).InsertManyAsync(models).Wait();
+        }
+
+        public void Update(ICollection<T> models)
+        {
+            FilterDefinition<T> filter = Builders<T>.Filter.In(x => (x as Data).Id, models.Select(x => (x as Data).Id));
+            UpdateDefinition<T> update = Builders<T>.Update.Combine();
+
+            Db.GetCollection<T>(CollectionName).UpdateManyAsync(filter, update);
+        }
+
+        /// <summary>
+        /// The item must be a Data, because the filter matches on its Id.
+        /// </summary>
+        public void Remove(T data)
+        {
+            Db.GetCollection<T>(CollectionName).DeleteOneAsync(Builders<T>.Filter.Eq(s => (s as Data).Id, (data as Data).Id)).Wait();
+        }
+
+        /// <summary>
+        /// Loads every document and filters in memory. Items that are not Data are skipped.
+        /// SingleOrDefault throws if two documents share the id.
+        /// </summary>
+        public T GetItem(string id)
+        {
+            return GetItems().SingleOrDefault(a =>
+            {
+                Data datas = a as Data;
+                return datas != null && datas.Id == id;
+            });
+        }
+
+        public IMongoCollection<T> GetCollection()
+        {
+            return Db.GetCollection<T>(CollectionName);
+        }
+
+        public IMongoQueryable<T> GetCollectionQuery()
+        {
+            var collection = GetCollection().AsQueryable();
+            return collection;
+        }
+    }
+}
