@@ -9,11 +9,11 @@ namespace Common.Search
     public class Searcher
     {
         private readonly string _query;
-        private readonly List<Data> _results;
+        private readonly List<SharedObject.Data> _results;
 
         Searcher()
         {
-            _results = new List<Data>();
+            _results = new List<SharedObject.Data>();
         }
 
         public Searcher(string query) : this()
@@ -40,7 +40,7 @@ namespace Common.Search
             return this;
         }
 
-        public List<Data> GetResults()
+        public List<SharedObject.Data> GetResults()
         {
             return _results;
         }

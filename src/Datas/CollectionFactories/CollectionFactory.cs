@@ -49,7 +49,7 @@ namespace Common.Datas.CollectionFactories
 
         public void Update(ICollection<T> models)
         {
-            FilterDefinition<T> filter = Builders<T>.Filter.In(x => (x as Data).Id, models.Select(x => (x as Data).Id));
+            FilterDefinition<T> filter = Builders<T>.Filter.In(x => (x as SharedObject.Data).Id, models.Select(x => (x as SharedObject.Data).Id));
             UpdateDefinition<T> update = Builders<T>.Update.Combine();
 
             Db.GetCollection<T>(CollectionName).UpdateManyAsync(filter, update);
@@ -60,7 +60,7 @@ namespace Common.Datas.CollectionFactories
         /// </summary>
         public void Remove(T data)
         {
-            Db.GetCollection<T>(CollectionName).DeleteOneAsync(Builders<T>.Filter.Eq(s => (s as Data).Id, (data as Data).Id)).Wait();
+            Db.GetCollection<T>(CollectionName).DeleteOneAsync(Builders<T>.Filter.Eq(s => (s as SharedObject.Data).Id, (data as SharedObject.Data).Id)).Wait();
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Common.Datas.CollectionFactories
         {
             return GetItems().SingleOrDefault(a =>
             {
-                Data datas = a as Data;
+                SharedObject.Data datas = a as SharedObject.Data;
                 return datas != null && datas.Id == id;
             });
         }

@@ -106,6 +106,11 @@ namespace Common.SharedObject.Cinemas
             var photo = this.Photos.FirstOrDefault();
             return photo != null ? photo.Image : string.Empty;
         }
+
+        public bool HasPromotionalPhoto()
+        {
+            return !this.GetPromotionalPhoto().IsNullOrEmpty();
+        }
         #endregion
 
         #region PreProjection

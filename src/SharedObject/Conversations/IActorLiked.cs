@@ -1,0 +1,9 @@
+using Common.SharedObject.PersonBases;
+
+namespace Common.SharedObject.Conversations
+{
+    public interface IActorLiked
+    {
+        Actor Actor { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Common.SharedObject.Conversations
+{
+    [DataContract]
+    public enum UserMovieToRemindSetterType
+    {
+    }
+}

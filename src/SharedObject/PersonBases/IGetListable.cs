@@ -1,0 +1,6 @@
+namespace Common.SharedObject.PersonBases
+{
+	public interface IGetListable
+	{
+	}
+}

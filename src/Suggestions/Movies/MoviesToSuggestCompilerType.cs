@@ -1,0 +1,8 @@
+namespace Common.Suggestions.Movies
+{
+    public enum MoviesToSuggestCompilerType
+    {
+        ByTags,
+        ByFavoritesActors
+    }
+}

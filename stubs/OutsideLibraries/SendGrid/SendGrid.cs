@@ -1,0 +1,56 @@
+// Stand-in for the SendGrid v6 client (SendGridMessage, Web), which no package registry serves
+// here; the SendGrid service can't be reached either. Web hands each message to
+// System.Net.Mail.SmtpClient, which writes it as one .eml file into the pickup folder named by the
+// app setting "mail-pickup-directory".
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Net;
+using System.Net.Mail;
+using System.Threading.Tasks;
+
+namespace SendGrid
+{
+    public class SendGridMessage
+    {
+        public List<string> To { get; } = new List<string>();
+        public MailAddress From { get; set; }
+        public string Subject { get; set; }
+        public string Text { get; set; }
+        public string Html { get; set; }
+
+        public void AddTo(string address)
+        {
+            To.Add(address);
+        }
+    }
+
+    public class Web
+    {
+        private readonly NetworkCredential _credentials;
+
+        public Web(NetworkCredential credentials)
+        {
+            _credentials = credentials;
+        }
+
+        public async Task DeliverAsync(SendGridMessage message)
+        {
+            var directory = ConfigurationManager.AppSettings["mail-pickup-directory"];
+            Directory.CreateDirectory(directory);
+            using (var mail = new MailMessage { From = message.From, Subject = message.Subject })
+            using (var client = new SmtpClient
+            {
+                DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory,
+                PickupDirectoryLocation = directory,
+                Credentials = _credentials
+            })
+            {
+                message.To.ForEach(mail.To.Add);
+                mail.Body = message.Text;
+                mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(message.Html, null, "text/html"));
+                await client.SendMailAsync(mail);
+            }
+        }
+    }
+}
