@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds everything and runs the tests against the stand-in servers.
+set -euo pipefail
+source "$(dirname "$0")/stand-ins.sh"
+start_mongod
+cd "$ROOT"
+dotnet test Common.slnx
