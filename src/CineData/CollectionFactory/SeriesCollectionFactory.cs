@@ -98,7 +98,12 @@ namespace Common.CineData.CollectionFactory
 
         public List<Writer> GetWriters(string entity)
         {
-            return null;
+            var series = GetSeriesByName(entity);
+
+            if (series == null)
+                return null;
+
+            return series.Writers;
         }
 
         public IEnumerable<Series> GetSeriesWithMultiWordsName()

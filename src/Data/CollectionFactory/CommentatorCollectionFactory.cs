@@ -26,12 +26,13 @@ namespace Common.Data.CollectionFactory
 
         public void Add(List<Commentator> commentators)
         {
-            // Existence is checked by Link, but the replace filters on the incoming Id. An
-            // incoming commentator must carry the stored Id for the update to reach it.
+            // Existence is checked by Link; the stored Id is copied so the replace reaches it.
             commentators.AsParallel().ForEach(commentator =>
             {
-                if (GetCommentatorByLink(commentator.Link) != null)
+                var stored = GetCommentatorByLink(commentator.Link);
+                if (stored != null)
                 {
+                    commentator.Id = stored.Id;
                     Update(commentator);
                 }
                 else

@@ -47,12 +47,17 @@ namespace Common.Datas.CollectionFactories
             Db.GetCollection<T>(CollectionName).InsertManyAsync(models).Wait();
         }
 
+        /// <summary>
+        /// Writes each model over the stored one with the same Id, and blocks until every write
+        /// completes.
+        /// </summary>
         public void Update(ICollection<T> models)
         {
-            FilterDefinition<T> filter = Builders<T>.Filter.In(x => (x as SharedObject.Data).Id, models.Select(x => (x as SharedObject.Data).Id));
-            UpdateDefinition<T> update = Builders<T>.Update.Combine();
-
-            Db.GetCollection<T>(CollectionName).UpdateManyAsync(filter, update);
+            foreach (var model in models)
+            {
+                FilterDefinition<T> filter = Builders<T>.Filter.Eq(x => (x as SharedObject.Data).Id, (model as SharedObject.Data).Id);
+                Db.GetCollection<T>(CollectionName).ReplaceOneAsync(filter, model).Wait();
+            }
         }
 
         /// <summary>
