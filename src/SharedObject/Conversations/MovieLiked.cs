@@ -130,8 +130,8 @@ namespace Common.SharedObject.Conversations
             {
                 return 0;
             }
-            // If Degree is an int, this is integer division: degrees 4 and 5 give 4, not 4.5.
-            return Elements.Sum(a => a.Degree)/Elements.Count;
+            // The mean of the degrees: degrees 4 and 5 give 4.5.
+            return (double)Elements.Sum(a => a.Degree)/Elements.Count;
         }
     }
 

@@ -46,9 +46,8 @@ namespace Common.SharedObject.Conversations
         {
             if (Elements.Any())
             {
-                // Checks only the most recent count elements in list order; the type argument has
-                // no effect, the test is always NotInterested.
-                return Elements.TakeLast(count).All(a => a.Pattern == ElementLikedMovieType.NotInterested.ToString());        
+                // Checks only the most recent count elements in list order.
+                return Elements.TakeLast(count).All(a => a.Pattern == type.ToString());        
             }
 
             return false;

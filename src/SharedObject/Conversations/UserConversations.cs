@@ -393,6 +393,12 @@ namespace Common.SharedObject.Conversations
 
         private void SetupAsParent(UserConversations user)
         {
+            if (CategoriesLikedForMovies != null)
+                CategoriesLikedForMovies.Parent = user;
+            if (TagsLikedForMovies != null)
+                TagsLikedForMovies.Parent = user;
+            if (Movies != null)
+                Movies.Parent = user;
         }
 
         public void SetupAsParent()

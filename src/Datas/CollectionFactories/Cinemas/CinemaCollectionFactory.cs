@@ -205,7 +205,8 @@ namespace Common.Datas.CollectionFactories.Cinemas
 
         /// <summary>
         /// Starts from films filtered by the user's liked categories and tags. Paging is applied
-        /// only after the suggestion build and the photo and projected checks.
+        /// only after the suggestion build and the photo and projected checks; an offset of -1
+        /// keeps every film.
         /// </summary>
         public List<Cinema> GetSuggestedMovies(UserConversations user, DateTime startDate, DateTime endDate, List<string> participants, NoteArgumentEnity noteEntity, int start = 0,
             int offset = -1)
@@ -226,7 +227,7 @@ namespace Common.Datas.CollectionFactories.Cinemas
                 user
                 ));
             moviesToSuggest.Build();
-            return moviesToSuggest.OutPutMovies.Items.Where(a => a.HasPromotionalPhoto() && a.AreadyProjected()).Skip(start).Take(offset).Select(a => a as Cinema).ToList();
+            return moviesToSuggest.OutPutMovies.Items.Where(a => a.HasPromotionalPhoto() && a.AreadyProjected()).Skip(start).Take(offset == -1 ? int.MaxValue : offset).Select(a => a as Cinema).ToList();
         }
 
         /// <summary>

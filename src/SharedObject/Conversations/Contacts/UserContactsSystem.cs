@@ -162,6 +162,8 @@ namespace Common.SharedObject.Conversations.Contacts
 
         private void CheckIfUserExist(string userid)
         {
+            if (Users == null || Users.All(a => a != userid))
+                throw new Exception(string.Format("user with id {0} doesn't exist", userid));
         }
 
         /// <summary>

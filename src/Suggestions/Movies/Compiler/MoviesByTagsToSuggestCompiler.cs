@@ -48,7 +48,9 @@ namespace Common.Suggestions.Movies.Compiler
                 });
             }
 
-            // If there was no route, OutPutMovies is still null here and this line throws.
+            // With no route, the output is only the movies left in the input.
+            if (OutPutMovies == null)
+                OutPutMovies = new MoviesRepository();
             OutPutMovies.Items.AddRange(Args.InputMovies.Items);
             return base.Compute();
         }
