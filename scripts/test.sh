@@ -3,5 +3,6 @@
 set -euo pipefail
 source "$(dirname "$0")/stand-ins.sh"
 start_mongod
+start_ftp
 cd "$ROOT"
 dotnet test Common.slnx

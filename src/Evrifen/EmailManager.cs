@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using Common.SharedObject.Conversations;
@@ -57,7 +58,7 @@ namespace Evrifen
             {
                 // The user id is HTML-encoded before it replaces {userid} in the downloaded
                 // template.
-                message.Body = webClient.DownloadString("http://bot.service.example/Files/welcome.html")
+                message.Body = webClient.DownloadString(GetTemplatePath("welcome.html"))
                     .Replace("{userid}", WebUtility.HtmlEncode(user.Id));
             }
 
@@ -76,14 +77,21 @@ namespace Evrifen
 
             //Read Html File
 
-            const string path = @"\\fileserver.example\Shared\Belnevan\Production\Reporting\html\welcometobelnevan.html";
+            var path = GetTemplatePath("welcometobelnevan.html");
 
-            // File.ReadAllText throws if the share can't be read, and nothing is sent in that
-            // case.
+            // File.ReadAllText throws if the file can't be read, and nothing is sent in that case.
             var html = File.ReadAllText(path);
             html = html.Replace("{username}", WebUtility.HtmlEncode(username));
             message.Body = html;
             return message;
+        }
+
+        /// <summary>
+        /// Templates are read from the location named by the email-templates-location setting.
+        /// </summary>
+        private static string GetTemplatePath(string fileName)
+        {
+            return Path.Combine(ConfigurationManager.AppSettings["email-templates-location"], fileName);
         }
 
         public async void SendInviteEmailMessage(UserConversations user, string email)
@@ -97,7 +105,7 @@ namespace Evrifen
             {
                 // If the inviter has no e-mail, HtmlEncode gives null and Replace removes the
                 // {invite_useremail} placeholder.
-                message.Body = webClient.DownloadString("http://bot.service.example/Files/invitation.html")
+                message.Body = webClient.DownloadString(GetTemplatePath("invitation.html"))
                     .Replace("{invite_username}", WebUtility.HtmlEncode(user.GetName()))
                     .Replace("{invite_useremail}", WebUtility.HtmlEncode(user.Email?.Email))
                     .Replace("{username}", WebUtility.HtmlEncode(username));

@@ -2,6 +2,7 @@ using Common.SharedObject.Critics;
 using Evrifen.Service.Utilities;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -16,7 +17,7 @@ namespace Common.FilesMapper
     public class FilesOpinionMapper
     {
         private static FilesOpinionMapper instance;
-        private const string Directory = @"D:\CineBotData\Critics\";
+        private static readonly string Directory = ConfigurationManager.AppSettings["critics-phrases-location"];
 
         public List<string> ExcellentOpinionExpressions { get; private set; }
         public List<string> JustGoodOpinionExpressions { get; private set; }

@@ -48,6 +48,20 @@ namespace Common.Tests.Datas
         }
 
         [Fact]
+        public void NewSendersGetTheirProfileNameAndPhoto()
+        {
+            Factory.AddUserConversation("2611970001", ProviderConversationType.Facebook, new ConversationItem { Message = "Salut" }).Wait();
+            var facebook = Factory.GetUserWithConversations("2611970001", ProviderConversationType.Facebook);
+            Assert.Equal(("Léa Martin", "http://127.0.0.1/profiles/lea.jpg"), (facebook.Name, facebook.Photo));
+
+            var sender = Unique.Name("emulator");
+            Factory.AddUserConversation(sender, ProviderConversationType.MicrosoftEmulator, new ConversationItem { Message = "Salut" }).Wait();
+            var emulator = Factory.GetUserWithConversations(sender, ProviderConversationType.MicrosoftEmulator);
+            Assert.Matches("^User [1-9][0-9]?$", emulator.Name);
+            Assert.Equal("http://bot.service.example/Images/profile.photo.png", emulator.Photo);
+        }
+
+        [Fact]
         public void UsersAreFoundByNameAndPagedInNameOrder()
         {
             var family = Unique.Name("fam");
