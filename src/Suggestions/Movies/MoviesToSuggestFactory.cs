@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Common.Datas;
 using Common.SharedObject;
@@ -26,6 +27,8 @@ namespace Common.Suggestions.Movies
 
         public void Build()
         {
+            // The catalogue as it was before the compilers, which remove the movies they pick.
+            var catalogue = _args.InputMovies.Items.ToList();
             // The by-tags result is computed first, and the by-favourite-actors result is injected
             // into it.
             var compiler = Compiler.MoviesToSuggestCompilerFabric.Instance
@@ -41,8 +44,8 @@ namespace Common.Suggestions.Movies
                 _outPutMovies = compiler.OutPutMovies;
             }
 
-            // Recompute when nothing is stored or the stored list asks for it.
-            if (_moviesToSuggest == null || _moviesToSuggest.ToCompute())
+            // Recompute when nothing is stored (no entry or no items) or the stored list asks for it.
+            if (_moviesToSuggest == null || !_moviesToSuggest.Items.Any() || _moviesToSuggest.ToCompute())
             {
                 if (_outPutMovies == null)
                 {
@@ -57,9 +60,9 @@ namespace Common.Suggestions.Movies
             }
             else
             {
-                // Stored links that are not in the input catalogue are skipped. Stored order is
-                // kept.
-                ResetFromDatabase();
+                // The stored links replace the compiled list. Stored links that are not in the
+                // input catalogue are skipped. Stored order is kept.
+                ResetFromDatabase(catalogue);
             }
             // Runs on both paths. The list is persisted before this step, so the stored list can
             // still hold seen movies.
@@ -78,12 +81,13 @@ namespace Common.Suggestions.Movies
             _outPutMovies?.Items.RemoveAll(a => _args.User.GetMovies().Any(b => a.Link == b.GetLink()));
         }
 
-        private void ResetFromDatabase()
+        private void ResetFromDatabase(List<IMovieSuggestable> catalogue)
         {
+            _outPutMovies = null;
             _moviesToSuggest.Items.ForEach(item =>
             {
                 // Throws if the catalogue holds two movies with the same link.
-                var movie = _args.InputMovies.Items.SingleOrDefault(a => a.Link == item.Link);
+                var movie = catalogue.SingleOrDefault(a => a.Link == item.Link);
                 if (movie != null)
                 {
                     if (_outPutMovies == null)

@@ -83,5 +83,20 @@ namespace Common.Tests.Datas
             });
             Assert.Equal(new[] { projected.Link }, Factory.GetMoviesProjectedThisWeek().Select(a => a.Link));
         }
+
+        [Fact]
+        public void MoviesWithTheFewestTagsComeFirst()
+        {
+            var movies = new[] { 3, 1, 2 }.Select(count =>
+            {
+                var movie = Movie(Unique.Name("Tagged"), "drame", "t0", 4);
+                movie.Tags.AddRange(Enumerable.Range(1, count - 1).Select(i => "t" + i));
+                Factory.Add(movie);
+                return movie.Link;
+            }).ToList();
+            RepositoryUpdater.Update();
+
+            Assert.Equal(new[] { movies[1], movies[2], movies[0] }, Factory.GetMoviesByLessTags(0, int.MaxValue).Select(a => a.Link).Where(movies.Contains));
+        }
     }
 }

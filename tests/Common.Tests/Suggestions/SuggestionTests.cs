@@ -59,6 +59,12 @@ namespace Common.Tests.Suggestions
             var stored = MongoContext.Instance.MoviesToSuggest.GetMoviesToSuggest(user.Id);
             Assert.Equal(new[] { movies[1], movies[3], movies[0], seen, movies[2] }.Select(a => a.Link), stored.Items.Select(a => a.Link));
             Assert.False(stored.ToCompute());
+
+            Assert.Equal(suggested.Select(a => a.Link), MongoContext.Instance.CinemaFactory.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, null, null).Select(a => a.Link));
+            stored.Items.Reverse();
+            MongoContext.Instance.MoviesToSuggest.AddMovies(new List<MoviesToSuggest> { new MoviesToSuggest { UserId = user.Id, Items = stored.Items } });
+            var reloaded = MongoContext.Instance.CinemaFactory.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, null, null);
+            Assert.Equal(new[] { movies[2], movies[0], movies[3], movies[1] }.Select(a => a.Link), reloaded.Select(a => a.Link));
         }
 
         [Fact]
@@ -69,10 +75,12 @@ namespace Common.Tests.Suggestions
             RepositoryUpdater.Update();
             var user = User();
             user.CategoriesLikedForMovies.Elements.Add(new ElementLiked { Name = category, Degree = 5 });
+            Assert.False(MongoContext.Instance.MoviesToSuggest.ReadyToSetupCompilableState(user.Id));
 
             var suggested = MongoContext.Instance.CinemaFactory.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, null, null);
 
             Assert.Equal(new[] { movies[0].Link, movies[1].Link }, suggested.Select(a => a.Link));
+            Assert.Equal(new[] { movies[2], movies[0], movies[1] }.Select(a => a.Link), MongoContext.Instance.MoviesToSuggest.GetMoviesToSuggest(user.Id).Items.Select(a => a.Link));
         }
 
         [Fact]

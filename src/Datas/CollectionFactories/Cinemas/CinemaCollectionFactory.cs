@@ -259,7 +259,7 @@ namespace Common.Datas.CollectionFactories.Cinemas
         }
         public List<Cinema> GetMoviesByLessTags(int start, int offset)
         {
-            return CinemaEntitiesCache.Instance.AsEnumerable().Where(a => a.Tags != null).Skip(start).Take(offset).ToList();
+            return CinemaEntitiesCache.Instance.AsEnumerable().Where(a => a.Tags != null).OrderBy(a => a.Tags.Count).Skip(start).Take(offset).ToList();
         }
 
         /// <summary>
