@@ -43,15 +43,15 @@ namespace Common.Suggestions.Movies
             {
                 _outPutMovies = compiler.OutPutMovies;
             }
+            if (_outPutMovies == null)
+            {
+                // Falls back to the whole input catalogue when the compilers give nothing.
+                _outPutMovies = _args.InputMovies;
+            }
 
             // Recompute when nothing is stored (no entry or no items) or the stored list asks for it.
             if (_moviesToSuggest == null || !_moviesToSuggest.Items.Any() || _moviesToSuggest.ToCompute())
             {
-                if (_outPutMovies == null)
-                {
-                    // Falls back to the whole input catalogue when the compilers give nothing.
-                    _outPutMovies = _args.InputMovies;
-                }
                 //Build
                 if (_outPutMovies != null)
                 {
@@ -61,7 +61,8 @@ namespace Common.Suggestions.Movies
             else
             {
                 // The stored links replace the compiled list. Stored links that are not in the
-                // input catalogue are skipped. Stored order is kept.
+                // input catalogue are skipped. Stored order is kept. When none is in the catalogue,
+                // the output stays as computed above and nothing is saved.
                 ResetFromDatabase(catalogue);
             }
             // Runs on both paths. The list is persisted before this step, so the stored list can
@@ -83,20 +84,25 @@ namespace Common.Suggestions.Movies
 
         private void ResetFromDatabase(List<IMovieSuggestable> catalogue)
         {
-            _outPutMovies = null;
+            IMoviesRepository stored = null;
             _moviesToSuggest.Items.ForEach(item =>
             {
                 // Throws if the catalogue holds two movies with the same link.
                 var movie = catalogue.SingleOrDefault(a => a.Link == item.Link);
                 if (movie != null)
                 {
-                    if (_outPutMovies == null)
+                    if (stored == null)
                     {
-                        _outPutMovies = new MoviesRepository();
+                        stored = new MoviesRepository();
                     }
-                    _outPutMovies.Items.Add(movie);
+                    stored.Items.Add(movie);
                 }
             });
+            // The output is replaced only when a stored movie was found.
+            if (stored != null)
+            {
+                _outPutMovies = stored;
+            }
         }
     }
 }

@@ -80,7 +80,18 @@ namespace Common.Tests.Suggestions
             var suggested = MongoContext.Instance.CinemaFactory.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, null, null);
 
             Assert.Equal(new[] { movies[0].Link, movies[1].Link }, suggested.Select(a => a.Link));
-            Assert.Equal(new[] { movies[2], movies[0], movies[1] }.Select(a => a.Link), MongoContext.Instance.MoviesToSuggest.GetMoviesToSuggest(user.Id).Items.Select(a => a.Link));
+            var storedLinks = new[] { movies[2], movies[0], movies[1] }.Select(a => a.Link).ToList();
+            Assert.Equal(storedLinks, MongoContext.Instance.MoviesToSuggest.GetMoviesToSuggest(user.Id).Items.Select(a => a.Link));
+
+            // A later call whose catalogue holds none of the stored links gets that catalogue.
+            var actor = Unique.Name("actor");
+            var other = CinemaStoreTests.Movie(Unique.Name("Film "), category, "d", 9, actor: actor);
+            MongoContext.Instance.CinemaFactory.Add(other);
+            RepositoryUpdater.Update();
+            List<Cinema> Suggest(string participant) => MongoContext.Instance.CinemaFactory.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, new List<string> { participant }, null);
+            Assert.Equal(new[] { other.Link }, Suggest(actor).Select(a => a.Link));
+            Assert.Empty(Suggest(Unique.Name("nobody")));
+            Assert.Equal(storedLinks, MongoContext.Instance.MoviesToSuggest.GetMoviesToSuggest(user.Id).Items.Select(a => a.Link));
         }
 
         [Fact]
