@@ -134,15 +134,15 @@ namespace Common.CineData
 
                 if (category != null)
                 {
-                    // This change is saved only through UpdateCategory. That call skips categories
-                    // without movies and matches the category name exactly.
+                    // The change is saved by replacing the provider, so a category without movies
+                    // keeps it too.
                     if (category.ExtraNames == null) category.ExtraNames = new List<string>();
 
                     if (category.ExtraNames.All(a => a != extraName))
                     {
                         category.ExtraNames.Add(extraName);
 
-                        UpdateCategory(contributorName, category);
+                        Update(contributor);
                     }
                 }
             }
@@ -162,17 +162,17 @@ namespace Common.CineData
                     // Removes every occurrence of the name.
                     category.ExtraNames = category.ExtraNames.Where(a => a != extraName).ToList();
 
-                    UpdateCategory(contributorName, category);
+                    Update(contributor);
                 }
             }
         }
 
         public string GetTagsByProviders()
         {
-            // Names are lowercased, deduplicated and joined by commas, e.g. "action,drame".
-            // Aggregate throws when there are no categories.
-            return GetCollectionQuery().SelectMany(a => a.Categories)
-                .Select(a => a.Name.ToLower()).DistinctBy(s => s).Aggregate((a, b) => a + "," + b);
+            // Names are lowercased, deduplicated and joined by commas, e.g. "action,drame"; no
+            // categories give an empty string.
+            return string.Join(",", GetCollectionQuery().SelectMany(a => a.Categories)
+                .Select(a => a.Name.ToLower()).DistinctBy(s => s));
         }
     }
 }

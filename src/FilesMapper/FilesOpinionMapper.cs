@@ -72,8 +72,10 @@ namespace Common.FilesMapper
                 return new List<string>();
             }
             // Encoding.Default is the system ANSI code page on .NET Framework, so the files must
-            // be saved in it.
-            return File.ReadAllLines(path, Encoding.Default).Select(a => Utility.RemoveBlankSpace(a.Trim())).ToList();
+            // be saved in it. Blank and comment-only lines are skipped: an empty pattern matches
+            // every sentence.
+            return File.ReadAllLines(path, Encoding.Default).Select(a => Utility.RemoveBlankSpace(a.Trim()))
+                .Where(a => a.Split(new string[] { "//" }, StringSplitOptions.None)[0].Trim() != string.Empty).ToList();
         }
     }
 }

@@ -50,8 +50,8 @@ namespace Common.ImageRecorders
         public void SaveFileToLocal()
         {
             CreateLocalPath();
-            var webClient = new WebClient();
-            webClient.DownloadFile(RemoteFile,GetLocalPathFile());
+            using (var webClient = new WebClient())
+                webClient.DownloadFile(RemoteFile,GetLocalPathFile());
         }
 
         /// <summary>
@@ -64,14 +64,16 @@ namespace Common.ImageRecorders
                 ConfigurationManager.AppSettings["ftp-user"],
                 ConfigurationManager.AppSettings["ftp-password"], null);
 
-            var webClient = new WebClient
+            using (var webClient = new WebClient
             {
                 Credentials = new NetworkCredential(
                     ConfigurationManager.AppSettings["ftp-user"],
                     ConfigurationManager.AppSettings["ftp-password"])
-            };
-            byte[] filedata = webClient.DownloadData(RemoteFile);
-            webClient.UploadData(GetFtpFilePath(), filedata);
+            })
+            {
+                byte[] filedata = webClient.DownloadData(RemoteFile);
+                webClient.UploadData(GetFtpFilePath(), filedata);
+            }
         }
         /// <summary>
         /// Same as above, except the caller supplies the bytes.
@@ -82,13 +84,13 @@ namespace Common.ImageRecorders
                 ConfigurationManager.AppSettings["ftp-user"],
                 ConfigurationManager.AppSettings["ftp-password"], null);
 
-            var webClient = new WebClient
+            using (var webClient = new WebClient
             {
                 Credentials = new NetworkCredential(
                     ConfigurationManager.AppSettings["ftp-user"],
                     ConfigurationManager.AppSettings["ftp-password"])
-            };
-            webClient.UploadData(GetFtpFilePath(), filedata);
+            })
+                webClient.UploadData(GetFtpFilePath(), filedata);
         }
     }
 }

@@ -21,12 +21,17 @@ namespace Common.Repository
         {
             if (_isBusy)
                 return "_isBusy";
-            // _isBusy is cleared again before LocalUpdate runs, so it never blocks a second
-            // Update.
+            // _isBusy stays set until LocalUpdate ends, so a second Update meanwhile returns.
             _isBusy = true;
             Logger.Info("Updating cache...");
-            _isBusy = false;
-            return LocalUpdate();
+            try
+            {
+                return LocalUpdate();
+            }
+            finally
+            {
+                _isBusy = false;
+            }
         }
 
         protected void UpdateItem(T iLinkable)

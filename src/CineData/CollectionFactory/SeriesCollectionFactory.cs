@@ -108,8 +108,8 @@ namespace Common.CineData.CollectionFactory
 
         public IEnumerable<Series> GetSeriesWithMultiWordsName()
         {
-            // Splits on single spaces, so "Breaking Bad" qualifies and "Lost" does not.
-            return GetItems().Where(a => a.Name.Split(' ').Count() > 1);
+            // Splits on single spaces, so "Breaking Bad" qualifies and "Lost" or no name does not.
+            return GetItems().Where(a => !string.IsNullOrEmpty(a.Name) && a.Name.Split(' ').Count() > 1);
         }
 
         public Episode GetTestClass()

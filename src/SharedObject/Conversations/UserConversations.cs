@@ -116,7 +116,8 @@ namespace Common.SharedObject.Conversations
         public SubscribtionSystem Subscription { get; set; }
 
         /// <summary>
-        /// Providers are checked in the order Facebook, Skype, emulator, then test.
+        /// Providers are checked in the order Facebook, Skype, emulator, then test; null when none
+        /// has a conversation.
         /// </summary>
         public string GetSenderId()
         {
@@ -135,7 +136,7 @@ namespace Common.SharedObject.Conversations
                 return MicrosoftEmulatorConversations.SenderId;
             }
 
-            return TestConversations.SenderId;
+            return TestConversations?.SenderId;
 
         }
 
@@ -499,7 +500,7 @@ namespace Common.SharedObject.Conversations
         public bool HasThisName(string term)
             {
                 if (Name.IsNullOrEmpty() )
-                    return Email != null && Email.Email.ToLower().Contains(term) ;
+                    return Email?.Email != null && Email.Email.ToLower().Contains(term) ;
            
 
                 var names = Name.ToLower().Split(' ');

@@ -44,6 +44,8 @@ namespace Common.Tests.Datas
             series.Format = "26 min";
             Db.SeriesFactory.Update(series);
             Assert.Equal("26 min", Db.SeriesFactory.GetSeriesByUrl(series.Link).Format);
+            Db.SeriesFactory.Add(new Series { Link = Unique.Name("/series/") });
+            Assert.Single(Db.SeriesFactory.GetSeriesWithMultiWordsName(), a => a.Link == series.Link);
         }
 
         private static News News(string link, int hoursAgo, string title = "Titre") =>
@@ -143,10 +145,13 @@ namespace Common.Tests.Datas
             Assert.Equal(new[] { "noir" }, factory.GetProvider(provider).Categories.Single(a => a.Name == "Film Noir").ExtraNames);
             factory.RemoveExtraNameFromeCategory(provider, "FILM NOIR", "noir");
             Assert.Empty(factory.GetProvider(provider).Categories.Single(a => a.Name == "Film Noir").ExtraNames);
+            factory.AddCategory(provider, new ContributionMoviesCategory { Name = "Sans Film" });
+            factory.AddExtraNameToCategory(provider, "sans film", "vide");
+            Assert.Equal(new[] { "vide" }, factory.GetProvider(provider).Categories.Single(a => a.Name == "Sans Film").ExtraNames);
 
             factory.DeleteCategory(provider, "Film Noir");
             Assert.Null(factory.GetMovies(noir.Id));
-            Assert.Equal(new[] { "Polar" }, factory.GetProvider(provider).Categories.Select(a => a.Name));
+            Assert.Equal(new[] { "Polar", "Sans Film" }, factory.GetProvider(provider).Categories.Select(a => a.Name));
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using Common.SharedObject;
 using Common.SharedObject.Conversations;
 using Common.SharedObject.Conversations.Contacts;
 using Common.SharedObject.Conversations.Subscribtions;
+using Evrifen.Service.Utilities;
 using Xunit;
 
 namespace Common.Tests.SharedObject
@@ -36,6 +37,14 @@ namespace Common.Tests.SharedObject
             }
             Assert.False(contacts.AreadySharedMovie("u1", "/other"));
             Assert.Equal(new[] { "u1" }, contacts.Users);
+
+            var stored = new UserContactsSystem { SharedItems = null, NotifiedItems = null, ProposedItems = null, AskAdviceItems = null };
+            stored.AddSharedMovies("u1", "/film", UserPropagatedItemState.New);
+            stored.AddNotifiedMovie("u1", "/film", UserPropagatedItemState.New);
+            stored.AddProposedMovie("u1", "/film", UserPropagatedItemState.New);
+            stored.AddAskAdviceMovie("u1", "/film", UserPropagatedItemState.New);
+            Assert.True(stored.AreadySharedMovie("u1", "/film") && stored.AreadyNotifiedMovie("u1", "/film") &&
+                        stored.AreadyProposedMovie("u1", "/film") && stored.AreadyAskAdviceMovie("u1", "/film"));
         }
 
         [Fact]
@@ -62,11 +71,12 @@ namespace Common.Tests.SharedObject
         [Fact]
         public void BookedMovieIsNotifiedOnceItsDayHasCome()
         {
-            var booked = new MovieProjectedBooked { Time = DateTime.Now, Seance = new UserSeanceChoosed { Seance = "23:59" } };
+            var booked = new MovieProjectedBooked { Time = Utility.ParisDateTime(DateTime.Now), Seance = new UserSeanceChoosed { Seance = "23:59" } };
             Assert.True(booked.IsReadyToNotify());
             Assert.Equal("aujourd'hui ", booked.GetDateToWatch());
             booked.Seance.SetNotifiedState();
             Assert.False(booked.IsReadyToNotify());
+            Assert.False(booked.ReadyToNotifyAfterBooked());
             Assert.False(new MovieProjectedBooked { Time = DateTime.Now.AddDays(2), Seance = new UserSeanceChoosed { Seance = "23:59" } }.IsReadyToNotify());
             Assert.False(new MovieProjectedBooked { Time = DateTime.Now }.IsReadyToNotify());
 
@@ -106,13 +116,16 @@ namespace Common.Tests.SharedObject
         {
             Assert.Equal("cinemas_by_urls_a_b", KeyFormer.GetKeyByUrls(new List<string> { "a", "b" }));
             var date = new DateTime(2026, 1, 2, 15, 0, 0);
-            Assert.Equal("cinemas_by_filter_args_categories_drame_polar" + date.Date.ToString(CultureInfo.InvariantCulture) + "participants_Anna" +
+            Assert.Equal("cinemas_by_filter_args_categories_drame_polarstart_" + date.Date.ToString(CultureInfo.InvariantCulture) + "participants_Anna" +
                          new NoteArgumentEnity { Note = 3.5, Operator = NoteOperatorEnum.GreatThan } + "range_0_-1",
                 KeyFormer.GetKeyByFilterArgs(new List<string> { "drame", "polar" }, new List<string>(), date, DateTime.MinValue, new List<string> { "Anna" },
                     new NoteArgumentEnity { Note = 3.5, Operator = NoteOperatorEnum.GreatThan }));
             Assert.NotEqual(new NoteArgumentEnity { Note = 3.5, Operator = NoteOperatorEnum.Equal }.ToString(), new NoteArgumentEnity { Note = 3.5, Operator = NoteOperatorEnum.LessThan }.ToString());
             Assert.NotEqual(new NoteArgumentEnity { Note = 3, Operator = NoteOperatorEnum.Equal }.ToString(), new NoteArgumentEnity { Note = 4, Operator = NoteOperatorEnum.Equal }.ToString());
             Assert.Equal("cinemas_by_filter_args_range_2_5", KeyFormer.GetKeyByArgs(DateTime.MinValue, DateTime.MinValue, 2, 5));
+            Assert.NotEqual(KeyFormer.GetKeyByArgs(date, DateTime.MinValue, 0, 5), KeyFormer.GetKeyByArgs(DateTime.MinValue, date, 0, 5));
+            var none = new List<string>();
+            Assert.NotEqual(KeyFormer.GetKeyByFilterArgs(none, none, date, DateTime.MinValue, none, null), KeyFormer.GetKeyByFilterArgs(none, none, DateTime.MinValue, date, none, null));
 
             var request = new MovieSeanceImageRequest("id", date, "Salle d'Or 3", "3D VF", "20:30");
             Assert.Equal(("02_01_2026", "Salle_d_Or_3", "3D_VF", "20_30"), (request.Date, request.Room, request.Format, request.Time));

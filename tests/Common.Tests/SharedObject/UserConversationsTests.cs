@@ -65,6 +65,8 @@ namespace Common.Tests.SharedObject
             Assert.Equal(("fb-1", ProviderConversationType.Facebook), (user.GetSenderId(), user.GetSenderType()));
             var emulator = new UserConversations("emu-1", ProviderConversationType.MicrosoftEmulator);
             Assert.Equal(("emu-1", ProviderConversationType.MicrosoftEmulator), (emulator.GetSenderId(), emulator.GetSenderType()));
+            var fresh = new UserConversations("new", ProviderConversationType.None);
+            Assert.Equal((false, null), (fresh.HasThisName("new"), fresh.GetSenderId()));
 
             for (var i = 0; i < 12; i++)
                 user.AddConversation(ProviderConversationType.Facebook, new ConversationItem { Message = i.ToString(), CreatedDate = DateTime.Now.AddMinutes(i) });

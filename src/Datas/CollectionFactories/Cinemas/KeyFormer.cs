@@ -22,11 +22,12 @@ namespace Common.Datas.CollectionFactories.Cinemas
                                                 NoteArgumentEnity noteEntity, int start = 0, int offset = -1)
         {
             // An empty list or a DateTime.MinValue date adds nothing to the key. Only the date
-            // part is used, so times on the same day share a key.
+            // part is used, so times on the same day share a key; each date is labelled, so a
+            // start date and the same end date give different keys.
             var categoriesString = categories.Any() ? $"categories_{categories.Aggregate((a, b) => a + "_" + b)}" : string.Empty;
             var tagsString = tags.Any() ? $"tags_{tags.Aggregate((a, b) => a + "_" + b)}" : string.Empty;
-            var startString = startDate != DateTime.MinValue ? startDate.Date.ToString(CultureInfo.InvariantCulture) : string.Empty;
-            var endString = endDate != DateTime.MinValue ? endDate.Date.ToString(CultureInfo.InvariantCulture) : string.Empty;
+            var startString = startDate != DateTime.MinValue ? $"start_{startDate.Date.ToString(CultureInfo.InvariantCulture)}" : string.Empty;
+            var endString = endDate != DateTime.MinValue ? $"end_{endDate.Date.ToString(CultureInfo.InvariantCulture)}" : string.Empty;
             var participantsString = participants.Any() ? $"participants_{participants.Aggregate((a, b) => a + "_" + b)}" : string.Empty;
             var noteString = noteEntity != null ? noteEntity.ToString() : string.Empty;
             // The range is always part of the key. The defaults give "range_0_-1".
@@ -37,8 +38,8 @@ namespace Common.Datas.CollectionFactories.Cinemas
 
         public static string GetKeyByArgs(DateTime minDate, DateTime maxDate, int start, int offset)
         {
-            var minDateString = minDate != DateTime.MinValue ? minDate.Date.ToString(CultureInfo.InvariantCulture) : string.Empty;
-            var maxDateString = maxDate != DateTime.MinValue ? maxDate.Date.ToString(CultureInfo.InvariantCulture) : string.Empty;
+            var minDateString = minDate != DateTime.MinValue ? $"start_{minDate.Date.ToString(CultureInfo.InvariantCulture)}" : string.Empty;
+            var maxDateString = maxDate != DateTime.MinValue ? $"end_{maxDate.Date.ToString(CultureInfo.InvariantCulture)}" : string.Empty;
             var rangeString = $"range_{start}_{offset}";
 
             return $"cinemas_by_filter_args_{minDateString}{maxDateString}{rangeString}";

@@ -35,14 +35,14 @@ namespace Common.SharedObject.Conversations.Contacts
         public List<string> Contacts { get; set; }
 
         /// <summary>
-        /// Gives "" for an unset time, "aujourd'hui " when the date is today, else a French long
-        /// date such as "samedi 14 juin".
+        /// Gives "" for an unset time, "aujourd'hui " when the date is today in Paris, else a French
+        /// long date such as "samedi 14 juin".
         /// </summary>
         public string GetDateToWatch()
         {
             if (Time == DateTime.MinValue)
                 return string.Empty;
-            if (Time.Date == DateTime.Now.Date)
+            if (Time.Date == Utility.ParisDateTime(DateTime.Now).Date)
                 return "aujourd'hui ";
             return Time.ToString("dddd dd MMMM",
                 CultureInfo.CreateSpecificCulture("fr-FR"));
@@ -50,7 +50,7 @@ namespace Common.SharedObject.Conversations.Contacts
 
         /// <summary>
         /// True only for a set time on or before today's Paris date, with a seance not yet notified
-        /// whose hour is greater than the current hour minus two.
+        /// whose hour is greater than the current Paris hour minus two.
         /// </summary>
         public bool IsReadyToNotify()
         {
@@ -66,9 +66,9 @@ namespace Common.SharedObject.Conversations.Contacts
             var hourparts = this.Seance.Seance.Split(":".ToArray());
             if (!hourparts.Any())
                 return false;
-            // Compares with DateTime.Now.Hour, not Paris time: at 21h a 20h seance passes (20 >
-            // 19) but a 19h one does not.
-            return int.Parse(hourparts[0]) > DateTime.Now.Hour - 2; 
+            // Compares with the Paris hour: at 21h a 20h seance passes (20 > 19) but a 19h one
+            // does not.
+            return int.Parse(hourparts[0]) > Utility.ParisDateTime(DateTime.Now).Hour - 2; 
         }
        
 
@@ -78,9 +78,8 @@ namespace Common.SharedObject.Conversations.Contacts
             if (Time <= DateTime.MinValue)
                 return false;
             
-            // Compares with the Paris date of tomorrow at its time of day, so any booking dated
-            // today or earlier counts as past.
-            return Time.Date < Utility.ParisDateTime(DateTime.Now.AddDays(1));
+            // Compares with today's Paris date, so a booking counts as past from the day after it.
+            return Time.Date < Utility.ParisDateTime(DateTime.Now).Date;
         }
 
         /// <summary>

@@ -71,21 +71,21 @@ namespace Common.SharedObject.Conversations.Contacts
         /// </summary>
         public void AddSharedMovies(string userId, string urlMovie, UserPropagatedItemState state)
         {
-            this.AddPropagedMovie(SharedItems, userId, urlMovie, state);
+            this.AddPropagedMovie(SharedItems ??= new List<UserPropagatedItems>(), userId, urlMovie, state);
         }
 
         public void AddNotifiedMovie(string userId, string urlMovie, UserPropagatedItemState state)
         {
-            this.AddPropagedMovie(NotifiedItems, userId, urlMovie, state);
+            this.AddPropagedMovie(NotifiedItems ??= new List<UserPropagatedItems>(), userId, urlMovie, state);
         }
 
         public void AddProposedMovie(string userId, string urlMovie, UserPropagatedItemState state)
         {
-            this.AddPropagedMovie(ProposedItems, userId, urlMovie, state);
+            this.AddPropagedMovie(ProposedItems ??= new List<UserPropagatedItems>(), userId, urlMovie, state);
         }
 
         public void AddAskAdviceMovie(string userId, string urlMovie, UserPropagatedItemState state) {
-            this.AddPropagedMovie(AskAdviceItems, userId, urlMovie, state);
+            this.AddPropagedMovie(AskAdviceItems ??= new List<UserPropagatedItems>(), userId, urlMovie, state);
         }
 
         /// <summary>
@@ -95,8 +95,7 @@ namespace Common.SharedObject.Conversations.Contacts
         private void AddPropagedMovie(List<UserPropagatedItems> list, string userId, string urlMovie, UserPropagatedItemState state)
         {
             this.AddUser(userId);
-            // Reassigning the parameter only changes the local variable, so a new list made here
-            // is not stored on this object.
+            // The callers store a new list on this object when theirs is null.
             if (list == null)
                 list = new List<UserPropagatedItems>();
             var areadyPropaged = list.SingleOrDefault(a => a.UserId == userId);
