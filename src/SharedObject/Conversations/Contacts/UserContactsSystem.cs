@@ -95,9 +95,6 @@ namespace Common.SharedObject.Conversations.Contacts
         private void AddPropagedMovie(List<UserPropagatedItems> list, string userId, string urlMovie, UserPropagatedItemState state)
         {
             this.AddUser(userId);
-            // The callers store a new list on this object when theirs is null.
-            if (list == null)
-                list = new List<UserPropagatedItems>();
             var areadyPropaged = list.SingleOrDefault(a => a.UserId == userId);
             if (areadyPropaged == null)
             {
